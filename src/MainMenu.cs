@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MainMenu : MonoBehaviour {
+	public static bool fromChallengeMode;
+	public static string currentSceneLoaded;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class TutorialCompleteClaim : MonoBehaviour {
+	public static bool claimPopUpIshowing;
+}
