@@ -122,6 +122,7 @@ public class LevelSelection : MonoBehaviour {
 		if (indx <= PlayerPrefs.GetInt ("unlockLevels")-1) {
 			print ("can load level");
 			PlayerPrefs.SetInt ("selectedLevel", indx + 1);
+			selectedLevel = indx + 1;
 			print ("selected level is" + (indx + 1));
 			Application.LoadLevel("GunSelection");
 		}

@@ -62,6 +62,18 @@ public class MissionSelectionTests : ScreenTest {
 	}
 
 	[Fact]
+	public void TheSelectedMissionIsTheOneThatTheResultScreenPays () {
+		PlayerPrefs.SetInt ("unlockLevels", 3);
+		Open<LevelSelection> ("LevelSelection");
+		Engine.Run (1);
+		LevelSelection._instance.LoadLvl ();
+		Open<LevelComplete> ("LevelCompleted");
+		Engine.Run (1);
+		Assert.Equal (2000, PlayerPrefs.GetInt ("totalMoney"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("level3stars"));
+	}
+
+	[Fact]
 	public void LevelButtonShowsItsLockAboveTheUnlockedCountAndLoadsGunSelection () {
 		PlayerPrefs.SetInt ("unlockLevels", 2);
 		LoadCurrentLevel unlocked = Open<LoadCurrentLevel> ("LevelSelection");
