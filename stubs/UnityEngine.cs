@@ -113,9 +113,9 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 		internal bool started;
 
-		internal void Call (string method) {
+		internal object Call (string method) {
 			MethodInfo found = GetType ().GetMethod (method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			found?.Invoke (this, BindingFlags.DoNotWrapExceptions, null, null, null);
+			return found?.Invoke (this, BindingFlags.DoNotWrapExceptions, null, null, null);
 		}
 
 		public void Invoke (string method, float seconds) {
@@ -128,8 +128,7 @@ namespace UnityEngine {
 		}
 
 		public void StartCoroutine (string method) {
-			MethodInfo found = GetType ().GetMethod (method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			Engine.Step (this, (IEnumerator)found.Invoke (this, BindingFlags.DoNotWrapExceptions, null, null, null));
+			Engine.Step (this, (IEnumerator)Call (method));
 		}
 
 		public static void print (object message) {
