@@ -110,9 +110,8 @@ public class LevelSelection : MonoBehaviour {
 	}
 
 	void CheckLocksImgs(){
-		// Hides locks for missions up to the saved selectedLevel, which needs allLockImgs to have
-		// more than that many entries.
-		for (int i = 0; i < PlayerPrefs.GetInt ("selectedLevel")+1; i++) {
+		// Hides locks for the unlocked missions that have a lock image.
+		for (int i = 0; i < PlayerPrefs.GetInt ("unlockLevels") && i < allLockImgs.Length; i++) {
 			allLockImgs [i].SetActive (false);
 		}
 	}

@@ -19,10 +19,10 @@ public class LoadCurrentGun : MonoBehaviour {
 	void Update () {
 		
 		if (PlayerPrefs.GetString ("gunUnlocked" + gunIndx) == "unlocked" && PlayerPrefs.GetInt ("currentGunSelected") != gunIndx) {
-			if (fbshare.gameObject != null) {
+			if (fbshare != null) {
 				fbshare.gameObject.SetActive (false);
 			}
-			if (dummy.gameObject != null) {
+			if (dummy != null) {
 				dummy.gameObject.SetActive (true);
 			}
 			equipText.text = "Equip";
@@ -31,14 +31,14 @@ public class LoadCurrentGun : MonoBehaviour {
 			if (gunIndx != 1) {
 				equipText.text = "BUY";
 			}
-			if (dummy.gameObject != null) {
+			if (dummy != null) {
 				dummy.gameObject.SetActive (false);
 			}
 		} else if (PlayerPrefs.GetInt ("currentGunSelected") == gunIndx) {
-			if (fbshare.gameObject != null) {
+			if (fbshare != null) {
 				fbshare.gameObject.SetActive (false);
 			}
-			if (dummy.gameObject != null) {
+			if (dummy != null) {
 				dummy.gameObject.SetActive (true);
 			}
 			equipText.text = "Equiped";

@@ -30,6 +30,15 @@ public class MissionSelectionTests : ScreenTest {
 		Assert.Equal (1, screen.selectButton.GetComponent<Image> ().color.a);
 		Assert.Equal (900, screen.claimRewardPopUp.transform.position.y);
 		Assert.False (TutorialCompleteClaim.claimPopUpIshowing);
+		Assert.False (screen.allLockImgs [2].activeSelf);
+		Assert.True (screen.allLockImgs [3].activeSelf);
+
+		PlayerPrefs.SetInt ("unlockLevels", 16);
+		PlayerPrefs.SetInt ("selectedLevel", 15);
+		screen = Open<LevelSelection> ("LevelSelection");
+		System.Array.Resize (ref screen.allLockImgs, 15);
+		Engine.Run (1);
+		Assert.False (screen.allLockImgs [14].activeSelf);
 	}
 
 	[Fact]
