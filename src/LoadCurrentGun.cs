@@ -20,10 +20,10 @@ public class LoadCurrentGun : MonoBehaviour {
 		
 		if (PlayerPrefs.GetString ("gunUnlocked" + gunIndx) == "unlocked" && PlayerPrefs.GetInt ("currentGunSelected") != gunIndx) {
 			if (fbshare != null) {
-				fbshare.gameObject.SetActive (false);
+				fbshare.SetActive (false);
 			}
 			if (dummy != null) {
-				dummy.gameObject.SetActive (true);
+				dummy.SetActive (true);
 			}
 			equipText.text = "Equip";
 		} else if (PlayerPrefs.GetString ("gunUnlocked" + gunIndx) != "unlocked") {
@@ -32,14 +32,14 @@ public class LoadCurrentGun : MonoBehaviour {
 				equipText.text = "BUY";
 			}
 			if (dummy != null) {
-				dummy.gameObject.SetActive (false);
+				dummy.SetActive (false);
 			}
 		} else if (PlayerPrefs.GetInt ("currentGunSelected") == gunIndx) {
 			if (fbshare != null) {
-				fbshare.gameObject.SetActive (false);
+				fbshare.SetActive (false);
 			}
 			if (dummy != null) {
-				dummy.gameObject.SetActive (true);
+				dummy.SetActive (true);
 			}
 			equipText.text = "Equiped";
 		}

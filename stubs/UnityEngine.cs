@@ -36,10 +36,6 @@ namespace UnityEngine {
 			Engine.scene.Add (this);
 		}
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public void SetActive (bool value) {
 			activeSelf = value;
 		}
